@@ -1,0 +1,78 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using System;
+using System.Text;
+
+public class ScriptOneS : MonoBehaviour
+{
+    #region OneSignal Variables 
+    static string oneSignalDebugMessage = "Mensaje";
+    public string id_device;
+    public string id_app;
+    public string id_auth;
+
+    #endregion
+
+    #region Unity
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        OneSignal.StartInit("YOUR_ONESIGNAL_APP_ID")
+      .HandleNotificationOpened(HandleNotificationOpened)
+      .EndInit();
+
+        // Shows a system notification even while the app is in the foreground.
+        OneSignal.inFocusDisplayType = OneSignal.OSInFocusDisplayOption.Notification;
+
+        // Stores this device's OneSignal user id. Another player passes it as IdDestino to reach
+        // this device.
+        OneSignal.IdsAvailable((userId, pushToken) =>
+        {
+            id_device = userId;
+            oneSignalDebugMessage = "UserID:" + userId + "\n\nPushToken:\n" + pushToken;
+            Debug.Log(oneSignalDebugMessage);
+            Debug.Log("My id is " + id_device);
+        });
+    }
+
+
+    #endregion
+
+    #region OneSignal
+    static void HandleNotificationOpened(OSNotificationOpenedResult result)
+    {
+    }
+
+    /// <summary>
+    /// Runs as a coroutine, so this component must be active when called.
+    /// </summary>
+    public void EnviarNotificacion(string IdDestino, string Mensaje)
+    {
+
+            StartCoroutine(RutinaEnviarMensaje(IdDestino, Mensaje));
+
+    }
+
+    IEnumerator RutinaEnviarMensaje(string idDispositivo, string mensaje)
+    {
+        Debug.Log("Notificacion para: " + idDispositivo);
+
+        Dictionary<string, string> headers = new Dictionary<string, string>();
+        headers.Add("authorization", "Basic " + id_auth);
+        headers.Add("Content-Type", "application/json");
+
+        // The app id picks the OneSignal app and include_player_ids limits delivery to the one
+        // target device.
+        var postData = Encoding.UTF8.GetBytes("{\"app_id\": \"" + id_app + "\",\"headings\": {\"en\": \"Sunny Grain Co\" },\"subtitle\": {\"en\": \"Tienes una notificación de Sunny Grain Co \"},\"contents\": {\"en\": \"" + mensaje + "\"},\"include_player_ids\": [\"" + idDispositivo + "\"]}");
+
+        WWW www = new WWW("https://onesignal.com/api/v1/notifications", postData, headers);
+        // Waits for the request to finish, then logs the server response.
+        yield return www;
+
+        Debug.Log(www.text);
+    }
+
+    #endregion
+}

@@ -1,0 +1,46 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class timerScript : MonoBehaviour
+{
+    public float speed;
+    public int value;
+    public ParticleSystem grabClockPS;
+    public GameObject FBX_Reloj;
+
+    private Timer timer;
+    // Start is called before the first frame update
+    void Start()
+    {
+        timer = FindObjectOfType<Timer>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        transform.Translate(Vector3.back * Time.deltaTime * speed);
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "UnderCollider" || other.tag == "UpperCollider")
+        {
+            print("add time to plauer ************ ");
+            StartCoroutine(grabbingClock());
+
+
+        }
+    }
+
+    IEnumerator grabbingClock()
+    {
+        timer.addTimeToTimer(value);
+        FBX_Reloj.SetActive(false);
+        grabClockPS.Play();
+        yield return new WaitForSeconds(1);
+        Destroy(gameObject);
+
+
+    }
+}
