@@ -114,6 +114,8 @@ public class FacebookManager : MonoBehaviour
             Debug.Log("Facebook usernam: " + userName);
             Debug.Log("Facebook usermail: " + userMail);
             Debug.Log(userMail);
+            PlayerPrefs.SetString("userName", userName);
+            PlayerPrefs.SetString("userMail", userMail);
         }
     }
 

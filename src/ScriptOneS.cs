@@ -11,6 +11,7 @@ public class ScriptOneS : MonoBehaviour
     public string id_device;
     public string id_app;
     public string id_auth;
+    public string notificationsUrl = "https://onesignal.com/api/v1/notifications";
 
     #endregion
 
@@ -67,7 +68,7 @@ public class ScriptOneS : MonoBehaviour
         // target device.
         var postData = Encoding.UTF8.GetBytes("{\"app_id\": \"" + id_app + "\",\"headings\": {\"en\": \"Sunny Grain Co\" },\"subtitle\": {\"en\": \"Tienes una notificación de Sunny Grain Co \"},\"contents\": {\"en\": \"" + mensaje + "\"},\"include_player_ids\": [\"" + idDispositivo + "\"]}");
 
-        WWW www = new WWW("https://onesignal.com/api/v1/notifications", postData, headers);
+        WWW www = new WWW(notificationsUrl, postData, headers);
         // Waits for the request to finish, then logs the server response.
         yield return www;
 

@@ -24,6 +24,7 @@ public class SplashIntroScript : MonoBehaviour
         if (PlayerPrefs.GetInt("firstTime") == 0)
         {
             PlayerPrefs.SetString("Lang", Application.systemLanguage.ToString());
+            PlayerPrefs.SetInt("firstTime", 1);
         }
 
     }
