@@ -135,7 +135,7 @@ public static class Scenes
         mailPanel.SetActive(false);
 
         var facebook = Obj("Facebook").AddComponent<FacebookManager>();
-        Btn(facebook.gameObject, "FacebookLogin", facebook.FacebookLogin);
+        Btn(m, "FacebookLogin", facebook.FacebookLogin);
         GameObject admin = Obj("Admin");
         admin.AddComponent<AdminCanvas>();
         Btn(admin, "Reset", facebook.ResetParameters);

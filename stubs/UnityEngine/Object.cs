@@ -9,8 +9,9 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
         internal bool destroyed;
+        internal virtual bool Gone => destroyed;
 
-        static bool Dead(Object o) => (object)o == null || o.destroyed;
+        static bool Dead(Object o) => (object)o == null || o.Gone;
         public static implicit operator bool(Object o) => !Dead(o);
         public static bool operator ==(Object a, Object b) => Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
@@ -90,6 +91,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+        internal override bool Gone => destroyed || gameObject.destroyed;
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
