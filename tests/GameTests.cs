@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class GameTests : Play
@@ -68,6 +69,10 @@ public class GameTests : Play
         Assert.Contains("finalScore: 3", screen);
         Assert.Equal(3, PlayerPrefs.GetInt("GlacsScore"));
         Assert.True(Find<ARManager>().gameOver);
+        Slider clock = Find<Timer>().timer;
+        float left = clock.value;
+        Do("wait 1");
+        Assert.Equal(left, clock.value);
     }
 
     [Fact]
