@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's physics, rendering, animation, sound and video (not Unity itself):
 // nothing is drawn or heard; each device prints one short line when told to play or trigger.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
