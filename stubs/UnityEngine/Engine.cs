@@ -95,7 +95,7 @@ namespace UnityEngine
                         b.awoken = true;
                         Call(b, "Awake");
                     }
-                    bool run = active && b.enabled && !b.destroyed;
+                    bool run = active && b.enabled && !b.Gone;
                     if (run != b.onEnabled)
                     {
                         b.onEnabled = run;
@@ -219,7 +219,7 @@ namespace UnityEngine
             Rigidbody body = Body(self);
             if (body != null && body.gameObject != self.gameObject) targets.AddRange(body.gameObject.components.OfType<MonoBehaviour>());
             foreach (var b in targets)
-                if (!b.destroyed && b.gameObject.activeInHierarchy) Call(b, message, other);
+                if (!b.Gone && b.gameObject.activeInHierarchy) Call(b, message, other);
         }
 
         /// <summary>One frame: Start, triggers, Update, coroutines, invokes, LateUpdate, end of frame.</summary>
@@ -261,7 +261,7 @@ namespace UnityEngine
 
         static void DestroyNow(Object o)
         {
-            if (o.destroyed) return;
+            if (o.Gone) return;
             if (o is Component c)
             {
                 c.destroyed = true;
@@ -276,7 +276,6 @@ namespace UnityEngine
                 {
                     if (b.onEnabled) Call(b, "OnDisable");
                     b.routines.ForEach(r => r.done = true);
-                    b.destroyed = true;
                 }
                 g.destroyed = true;
                 objects.Remove(g);
