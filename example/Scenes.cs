@@ -167,6 +167,7 @@ public static class Scenes
         ar.gameOverClip = new AudioClip { name = "GameOver" };
         manager.spawner = spawner.gameObject;
         manager.destroyer = Box(Obj("Destroyer", null, 0, 0, -5), 0, 6, 6, 1).gameObject;
+        manager.destroyer.tag = "Destroyer";
 
         manager.CanvasInputName = Obj("CanvasInputName", m);
         lang.RUReady = Label(manager.CanvasInputName, "RUReady");

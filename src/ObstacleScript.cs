@@ -26,6 +26,11 @@ public class ObstacleScript : MonoBehaviour
         {
          
         }
+       else if (other.tag == "Destroyer")
+        {
+            FindObjectOfType<Manager>().AddScore();
+            Destroy(gameObject);
+        }
 
 
 

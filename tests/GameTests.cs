@@ -58,16 +58,21 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void ObstacleHitEndsTheRoundWithSoundAndKeepsTheScore()
+    public void PassedObstaclesScoreAndGoThenAHitEndsTheRoundWithSoundAndKeepsTheScore()
     {
         Round("glacs1_24");
-        string said = Do("send Manager AddScore\nsend Manager AddScore\nsend Manager AddScore\nwait 8");
+        Do("click Right\nwait 12");
+        Assert.True(Find<Manager>().score > 0);
+        Assert.All(Find<Spawner>().GetComponentsInChildren<ObstacleScript>(), o => Assert.True(o.transform.position.z > -5));
+        string said = Do("click Left\nwait 8");
         Assert.Contains("(animator) Player: hit", said);
         Assert.Contains("(audio) ARManager: GameOver", said);
         string screen = Screen();
+        int score = (int)Find<Manager>().score;
         Assert.Contains("felicidadesText: Well done!", screen);
-        Assert.Contains("finalScore: 3", screen);
-        Assert.Equal(3, PlayerPrefs.GetInt("GlacsScore"));
+        Assert.Contains("textNumber: " + score, screen);
+        Assert.Contains("finalScore: " + score, screen);
+        Assert.Equal(score, PlayerPrefs.GetInt("GlacsScore"));
         Assert.True(Find<ARManager>().gameOver);
         Slider clock = Find<Timer>().timer;
         float left = clock.value;
@@ -95,9 +100,10 @@ public class GameTests : Play
     public void EmptyClockEndsTheRoundAsTimesUpThroughItsColours()
     {
         Round("chocoglacs_24");
-        Do("send Manager AddScore\nclick Right\nwait 2.1");
+        Do("click Right\nwait 9");
         var timer = Find<Timer>();
         Assert.Equal(timer.normal, timer.fill.color);
+        timer.timer.value = 1;
         timer.speed = 1;
         Do("wait 0.6");
         Assert.Equal(timer.half, timer.fill.color);
@@ -106,7 +112,8 @@ public class GameTests : Play
         string said = Do("wait 1");
         Assert.Contains("(animator) Player: gameover", said);
         Assert.Contains("timesupText: Time's up!", Screen());
-        Assert.Equal(1, PlayerPrefs.GetInt("ChocoGlacsScore"));
+        Assert.True(Find<Manager>().score > 0);
+        Assert.Equal(Find<Manager>().score, PlayerPrefs.GetInt("ChocoGlacsScore"));
     }
 
     [Fact]
@@ -124,12 +131,14 @@ public class GameTests : Play
     public void PlayAgainRestartsTheRoundAndFinishShowsTheBoxScoreInTheMenu()
     {
         Round("FrutiRolls_24");
-        Do("send Manager AddScore\nsend Manager AddScore\nwait 8\nclick PlayAgain\nwait 0.1");
+        Do("click Right\nwait 12\nclick Left\nwait 8");
+        float score = Find<Manager>().score;
+        Do("click PlayAgain\nwait 0.1");
         Assert.DoesNotContain("felicidadesText", Screen());
         string said = Do("click FrutiRolls_24\nclick Start\nwait 8\nclick Finish\nwait 0.1");
         Assert.Contains("(audio) Music: MenuMusic", said);
         string screen = Screen();
-        Assert.Contains("scoreTextFrutiRolls: 2 PTS", screen);
+        Assert.Contains("scoreTextFrutiRolls: " + score + " PTS", screen);
         Assert.Contains("ScoresTitle: Best scores", screen);
         Assert.Equal(0, PlayerPrefs.GetInt("Scores"));
     }
