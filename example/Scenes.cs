@@ -56,7 +56,7 @@ public static class Scenes
         menu.SecondPanel = second;
         run.SetActive(false);
         menu.welcomeText = Label(first, "welcomeText");
-        menu.startButtonText = Label(Btn(first, "Start", () => run.SetActive(true), music.PlayBuscaMarcador), "startButtonText");
+        menu.startButtonText = Label(Btn(first, "Start", menu.SaveName, () => run.SetActive(true), music.PlayBuscaMarcador), "startButtonText");
         menu.escribeturnombre = Label(first, "escribeturnombre");
         menu.inputField = Add<InputField>("NameInput", first).gameObject;
         menu.inputFieldPLaceHolder = Label(menu.inputField, "inputFieldPLaceHolder");
@@ -172,11 +172,21 @@ public static class Scenes
         manager.CanvasInputName = Obj("CanvasInputName", m);
         lang.RUReady = Label(manager.CanvasInputName, "RUReady");
         manager.input = Add<InputField>("NameInput", manager.CanvasInputName).gameObject;
-        lang.startButtonText = Label(Btn(manager.CanvasInputName, "Start", manager.StartGame, spawner.stillPlayingToTrue,
-            timer.startTimer, timer.startClock, () => manager.CanvasInputName.SetActive(false)), "startButtonText");
-        Btn(manager.CanvasInputName, "Skip", manager.PlayerSkippedName);
+        UnityAction startRound = () =>
+        {
+            manager.StartGame();
+            spawner.stillPlayingToTrue();
+            timer.startTimer();
+            timer.startClock();
+            manager.CanvasInputName.SetActive(false);
+            manager.CanvasWelcome.SetActive(false);
+        };
+        lang.startButtonText = Label(Btn(manager.CanvasInputName, "Start", manager.SavePlayerName, startRound), "startButtonText");
+        Btn(manager.CanvasInputName, "Skip", manager.PlayerSkippedName, startRound);
         manager.CanvasInputName.SetActive(false);
         manager.CanvasWelcome = Obj("CanvasWelcome", m);
+        manager.playernametext = Label(manager.CanvasWelcome, "playernametext").gameObject;
+        Btn(manager.CanvasWelcome, "Start", startRound);
         manager.CanvasWelcome.SetActive(false);
         manager.CounterPanel = Obj("CounterPanel", m);
         manager.counter = Label(manager.CounterPanel, "counter");

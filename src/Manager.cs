@@ -42,6 +42,8 @@ public class Manager : MonoBehaviour
     void Start()
     {
         player = FindObjectOfType<PlayerMoveControls>();
+        inputy = input.GetComponent<InputField>();
+        playerName = playernametext.GetComponent<Text>();
 
         spawnery = spawner.GetComponent<Spawner>();
         // The spawner object and its component stay off until sequenceStart finishes the
@@ -70,6 +72,7 @@ public class Manager : MonoBehaviour
         if (!HasGameStarted && PlayerPrefs.HasKey("Player") || PlayerPrefs.GetInt("GamePlayedOnce") == 1)
         {   //player has played the game more than once
             Debug.Log(" player returned " + PlayerPrefs.GetString("Player"));
+            playerName.text = PlayerPrefs.GetString("Player");
 
             CanvasWelcome.SetActive(true);
         }
@@ -83,6 +86,17 @@ public class Manager : MonoBehaviour
         // Startseq reads this flag, so a player with no saved "Player" name can still reach the
         // welcome canvas.
         PlayerPrefs.SetInt("GamePlayedOnce", 1);
+    }
+
+    /// <summary>
+    /// Keeps the name typed on the name canvas, so the next round shows the welcome canvas with it.
+    /// </summary>
+    public void SavePlayerName()
+    {
+        if (inputy.text != "")
+        {
+            PlayerPrefs.SetString("Player", inputy.text);
+        }
     }
 
     public void StartGame()

@@ -277,6 +277,19 @@ public class MenuManagerScript : MonoBehaviour
     }
 
     /// <summary>
+    /// Keeps the name typed on the first panel, so the next start shows the second panel with it.
+    /// </summary>
+    public void SaveName()
+    {
+        string typedName = inputField.GetComponent<InputField>().text;
+        if (typedName != "")
+        {
+            PlayerPrefs.SetString("PlayerName", typedName);
+            PlayerPrefs.SetInt("PlayedOnce", 1);
+        }
+    }
+
+    /// <summary>
     /// Saves the language picked on the slider and reapplies every text. Slider values other than 0
     /// or 1 change nothing.
     /// </summary>

@@ -38,13 +38,21 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void ReturningPlayerSeesTheSecondPanelWithTheirName()
+    public void NamesTypedOnTheMenuAndTheNameCanvasGreetThePlayerNextTime()
     {
-        Prefs("{\"PlayedOnce\": 1, \"PlayerName\": \"Ana\", \"Lang\": \"English\"}");
-        string screen = Start(1, "wait 0.1\nscreen");
+        Start(0, "wait 3.5\nclick Start\nquit");
+        Restart();
+        Assert.DoesNotContain("[Continue]", Start(0, "wait 3.5\nscreen"));
+        Do("type NameInput Ana\nclick Start\nquit");
+        Restart();
+        string screen = Start(0, "wait 3.5\nscreen");
         Assert.Contains("dudeName: Ana", screen);
         Assert.Contains("welcomeText2: Welcome back!", screen);
         Assert.DoesNotContain("welcomeText:", screen);
+
+        Do("click Continue\nclick Run\nwait 0.1\nclick nubis_24\ntype NameInput Leo\nclick Start\nwait 8\nclick PlayAgain\nwait 0.1\nclick nubis_24");
+        Assert.Contains("playernametext: Leo", Screen());
+        Assert.Contains("counter: 2", Do("click Start\nwait 1.1\nscreen"));
     }
 
     [Fact]
