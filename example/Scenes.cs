@@ -54,6 +54,7 @@ public static class Scenes
         GameObject first = Obj("FirstPanel", m), second = Obj("SecondPanel", m), run = Obj("RunPanel", m);
         menu.FirstPanel = first;
         menu.SecondPanel = second;
+        second.SetActive(false);
         run.SetActive(false);
         menu.welcomeText = Label(first, "welcomeText");
         menu.startButtonText = Label(Btn(first, "Start", menu.SaveName, () => run.SetActive(true), music.PlayBuscaMarcador), "startButtonText");
@@ -72,7 +73,7 @@ public static class Scenes
         GameObject instructions = Obj("InstructionsPanel", m), scores = Obj("ScoresPanel", m);
         menu.InstruccionsButtonText = Label(Btn(m, "Instructions", () => instructions.SetActive(true)), "InstruccionsButtonText");
         menu.ScoresButtonText = Label(Btn(m, "Scores", () => scores.SetActive(true), () => music.ChangeTune(2)), "ScoresButtonText");
-        menu.ExitButtonText = Label(Btn(m, "Exit"), "ExitButtonText");
+        menu.ExitButtonText = Label(Btn(m, "Exit", ui.QuitGame), "ExitButtonText");
         menu.instructionsTitle = Label(instructions, "instructionsTitle");
         menu.giraRuedaGO = Obj("GiraRueda", instructions);
         menu.GiralaRueda = Label(menu.giraRuedaGO, "GiralaRueda");

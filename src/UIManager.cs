@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Loads scenes for the menu and game buttons. A "Scores" preference of 2, left by
-/// MusicManager.changescreens when a round ends, opens the scores panel.
+/// Loads scenes for the menu and game buttons and quits for the menu's Exit. A "Scores" preference
+/// of 2, left by MusicManager.changescreens when a round ends, opens the scores panel.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
@@ -21,5 +21,10 @@ public class UIManager : MonoBehaviour
     public void LoadScene(int index)
     {
         SceneManager.LoadScene(index);
+    }
+
+    public void QuitGame()
+    {
+        Application.Quit();
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -35,6 +36,20 @@ public class MenuTests : Play
         Do("slide LanguageSlider 1");
         Assert.Contains("startButtonText: Start", Screen());
         Assert.Equal("InstructionsEN", Find<MenuManagerScript>().videoPlayer.clip.name);
+
+        Restart();
+        File.Delete("PlayerPrefs.json");
+        Environment.SetEnvironmentVariable("LANG", "fr_FR.UTF-8");
+        Assert.Contains("startButtonText: Empezar", Start(0, "wait 3.5\nscreen"));
+    }
+
+    [Fact]
+    public void ExitEndsTheRunWithThePrefsSaved()
+    {
+        Host.Run(new StringReader("wait 3.5\nclick Exit\nslide LanguageSlider 0"));
+        string prefs = File.ReadAllText("PlayerPrefs.json");
+        Assert.Contains("\"Scores\":0", prefs);
+        Assert.Contains("\"Lang\":\"English\"", prefs);
     }
 
     [Fact]

@@ -17,6 +17,7 @@ namespace UnityEngine
         internal static AsyncOperation pendingLoad;
         internal static bool building;
         internal static int frame;
+        internal static bool quit;
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
@@ -29,6 +30,7 @@ namespace UnityEngine
             pendingScene = null;
             building = false;
             frame = 0;
+            quit = false;
             Time.time = Time.deltaTime = 0;
             Time.timeScale = 1;
             Input.down.Clear();

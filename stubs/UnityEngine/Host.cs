@@ -40,7 +40,7 @@ namespace UnityEngine
             return 0;
         }
 
-        /// <summary>Does one console line; false after quit.</summary>
+        /// <summary>Does one console line; false once the game has quit.</summary>
         public static bool Do(string line)
         {
             string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -80,9 +80,8 @@ namespace UnityEngine
                         Show();
                         break;
                     case "quit":
-                        foreach (var s in Engine.Scripts()) Engine.Call(s, "OnApplicationQuit");
-                        PlayerPrefs.Save();
-                        return false;
+                        Application.Quit();
+                        break;
                     default:
                         Debug.Log("unknown line: " + line.Trim());
                         break;
@@ -93,7 +92,7 @@ namespace UnityEngine
                 e = e is TargetInvocationException t ? t.InnerException : e;
                 Debug.Log(e.GetType().Name + " on '" + line.Trim() + "': " + e.Message);
             }
-            return true;
+            return !Engine.quit;
         }
 
         static T Find<T>(string name, Func<T, bool> usable = null) where T : Component

@@ -60,6 +60,14 @@ namespace UnityEngine
                 return lang.StartsWith("es") ? SystemLanguage.Spanish : lang.StartsWith("en") ? SystemLanguage.English : SystemLanguage.Unknown;
             }
         }
+
+        /// <summary>Ends the run as the console's quit does: OnApplicationQuit to every script, preferences saved.</summary>
+        public static void Quit()
+        {
+            foreach (var s in Engine.Scripts()) Engine.Call(s, "OnApplicationQuit");
+            PlayerPrefs.Save();
+            Engine.quit = true;
+        }
     }
 
     /// <summary>Kept in PlayerPrefs.json in the working folder: read at first use, written on Save and at quit.</summary>
