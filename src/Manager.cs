@@ -63,8 +63,8 @@ public class Manager : MonoBehaviour
         Debug.Log("Main start, check if the player prefs is set");
         Debug.Log(" name of player " + PlayerPrefs.GetString("Player"));
 
-        //check if user not started and doesn't have the pref's name
-        if (!HasGameStarted && !PlayerPrefs.HasKey("Player"))
+        //check if user not started, doesn't have the pref's name and didn't skip it
+        if (!HasGameStarted && !PlayerPrefs.HasKey("Player") && PlayerPrefs.GetInt("GamePlayedOnce") != 1)
         {
             CanvasInputName.SetActive(true);
         }
@@ -122,6 +122,10 @@ public class Manager : MonoBehaviour
         CanvasPause.SetActive(false);
         score = 0;
         textNumber.text = score.ToString();
+        // GameOver and the hit turned these off; the new round needs them back.
+        destroyer.GetComponent<Collider>().enabled = true;
+        player.enabled = true;
+        spawnery.isGamePaused = false;
 
         Startseq();
     }
@@ -161,12 +165,13 @@ public class Manager : MonoBehaviour
 
     /// <summary>
     /// Each step waits one scaled second, so a pause during the countdown stalls it. The counter
-    /// text is expected to already read "3" when this starts.
+    /// text is set back to "3" when this starts.
     /// </summary>
     IEnumerator sequenceStart()
     {
         Debug.Log("starting game again");
         HasGameStarted = true;
+        counter.text = "3";
 
         CounterPanel.SetActive(true);
         CanvasGeneral.SetActive(true);

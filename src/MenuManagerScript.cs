@@ -224,7 +224,7 @@ public class MenuManagerScript : MonoBehaviour
 
 
         // Slider value 1 means English and 0 means Spanish. Any other or missing "Lang" starts the
-        // slider on Spanish.
+        // slider on Spanish and saves "Lang" as Spanish.
         if (PlayerPrefs.GetString("Lang") == "English")
         {
             // This is set before the listener below is added, so it does not call ChangeLangCheck
@@ -234,6 +234,7 @@ public class MenuManagerScript : MonoBehaviour
         else
         {
             slider.value = 0;
+            PlayerPrefs.SetString("Lang", "Spanish");
         }
 
 

@@ -43,8 +43,8 @@ public class MusicManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 1 switches to the menu clip and plays it. 2 only swaps the clip and leaves playback to
-    /// PlayMusic. Other values do nothing.
+    /// 1 switches to the menu clip and plays it. 2 only swaps in the game clip and leaves playback
+    /// to PlayMusic. Other values do nothing.
     /// </summary>
     public void ChangeTune(int selection)
     {
@@ -54,7 +54,7 @@ public class MusicManager : MonoBehaviour
             audioSource.Play();
         }else if(selection == 2)
         {
-            audioSource.clip = UIMusic;
+            audioSource.clip = gameMusic;
         }
             
     }

@@ -88,7 +88,8 @@ public class PlayerMoveControls : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         OnTriggerStay(other);
-        if (other.tag == "Obstacle")
+        // CharacterHitWall disables this script, and trigger messages still reach it then.
+        if (other.tag == "Obstacle" && enabled)
         {
             CharacterHitWall();
         }
@@ -116,12 +117,12 @@ public class PlayerMoveControls : MonoBehaviour
         if (moveRight)
         {
             targetIndex++;
-            newRot = Quaternion.Euler(transform.rotation.x + 0, transform.rotation.y + angleToRotate, transform.rotation.z + 0);
+            newRot = Quaternion.Euler(transform.rotation.eulerAngles.x + 0, transform.rotation.eulerAngles.y + angleToRotate, transform.rotation.eulerAngles.z + 0);
         }
         else
         {
             targetIndex += -1;
-            newRot = Quaternion.Euler(transform.rotation.x + 0, transform.rotation.y - angleToRotate, transform.rotation.z + 0);
+            newRot = Quaternion.Euler(transform.rotation.eulerAngles.x + 0, transform.rotation.eulerAngles.y - angleToRotate, transform.rotation.eulerAngles.z + 0);
         }
 
         if (targetIndex >= xPositions.Length)
@@ -165,6 +166,7 @@ public class PlayerMoveControls : MonoBehaviour
         yield return new WaitForSeconds(jumpDelay);
         upperCollider.enabled = true;
         lowCollider.SetActive(false);
+        grounded = false;
 
         yield return new WaitForSeconds(timeHover);
         lowCollider.SetActive(true);

@@ -109,7 +109,7 @@ public class PlayerMoveControls_old : MonoBehaviour
         if (transform.position.x >= carril5.transform.position.x)
         {
             Quaternion original = transform.rotation;
-            Quaternion newrot = Quaternion.Euler(transform.rotation.x + 0, transform.rotation.y - angleToRotate, transform.rotation.z + 0);
+            Quaternion newrot = Quaternion.Euler(transform.rotation.eulerAngles.x + 0, transform.rotation.eulerAngles.y - angleToRotate, transform.rotation.eulerAngles.z + 0);
 
             Vector3 target = transform.position - new Vector3(moveNumber, 0, 0);
             StartCoroutine(moving(transform.position, target, original, newrot, speed));
@@ -121,7 +121,7 @@ public class PlayerMoveControls_old : MonoBehaviour
         if (transform.position.x <= carril1.transform.position.x)
         {
             Quaternion original = transform.rotation;
-            Quaternion newrot = Quaternion.Euler(transform.rotation.x + 0, transform.rotation.y + angleToRotate, transform.rotation.z + 0);
+            Quaternion newrot = Quaternion.Euler(transform.rotation.eulerAngles.x + 0, transform.rotation.eulerAngles.y + angleToRotate, transform.rotation.eulerAngles.z + 0);
 
             Vector3 target = transform.position + new Vector3(moveNumber, 0, 0);
 
@@ -176,6 +176,7 @@ public class PlayerMoveControls_old : MonoBehaviour
         yield return new WaitForSeconds(jumpDelay);
         upperCollider.enabled = true;
         lowCollider.SetActive(false);
+        grounded = false;
 
         yield return new WaitForSeconds(timeHover);
         lowCollider.SetActive(true);

@@ -41,7 +41,7 @@ public class Scores : MonoBehaviour
         playerName = playerNameGO.GetComponent<Text>();
         topPlayers = new List<PlayerInfo>();
 
-        savePath = Path.Combine(Application.dataPath, "highscores.json"); //dataPath is platform specific
+        savePath = Path.Combine(Application.persistentDataPath, "highscores.json"); //persistentDataPath is writable on every platform
 
         savedArray = new PlayerInfoArray();
 

@@ -77,6 +77,12 @@ public class ScoresSorter : MonoBehaviour
 
     private void Awake()
     {
+        // A new load of the menu brings a new sorter wired to its panels; it replaces the old one.
+        if (_instance != null && _instance != this)
+        {
+            Destroy(_instance.gameObject);
+        }
+        _instance = this;
         DontDestroyOnLoad(gameObject);
     }
 

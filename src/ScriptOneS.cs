@@ -65,14 +65,40 @@ public class ScriptOneS : MonoBehaviour
         headers.Add("Content-Type", "application/json");
 
         // The app id picks the OneSignal app and include_player_ids limits delivery to the one
-        // target device.
-        var postData = Encoding.UTF8.GetBytes("{\"app_id\": \"" + id_app + "\",\"headings\": {\"en\": \"Sunny Grain Co\" },\"subtitle\": {\"en\": \"Tienes una notificación de Sunny Grain Co \"},\"contents\": {\"en\": \"" + mensaje + "\"},\"include_player_ids\": [\"" + idDispositivo + "\"]}");
+        // target device. The message and the device id are escaped, so their quotes and
+        // braces stay inside their strings.
+        var postData = Encoding.UTF8.GetBytes("{\"app_id\": \"" + id_app + "\",\"headings\": {\"en\": \"Sunny Grain Co\" },\"subtitle\": {\"en\": \"Tienes una notificación de Sunny Grain Co \"},\"contents\": {\"en\": \"" + TextoJson(mensaje) + "\"},\"include_player_ids\": [\"" + TextoJson(idDispositivo) + "\"]}");
 
         WWW www = new WWW(notificationsUrl, postData, headers);
         // Waits for the request to finish, then logs the server response.
         yield return www;
 
         Debug.Log(www.text);
+        www.Dispose();
+    }
+
+    /// <summary>
+    /// The text as the inside of a JSON string: quotes, backslashes and control characters escaped.
+    /// </summary>
+    static string TextoJson(string texto)
+    {
+        StringBuilder json = new StringBuilder();
+        foreach (char c in texto)
+        {
+            if (c == '"' || c == '\\')
+            {
+                json.Append('\\').Append(c);
+            }
+            else if (c < ' ')
+            {
+                json.Append("\\u").Append(((int)c).ToString("x4"));
+            }
+            else
+            {
+                json.Append(c);
+            }
+        }
+        return json.ToString();
     }
 
     #endregion

@@ -37,7 +37,9 @@ public class Spawner : MonoBehaviour
     void Start()
     {
         ground = groundGO.GetComponent<MeshRenderer>();
-        transform.rotation.SetLookRotation(destroyer.transform.position);
+        Quaternion lookRotation = transform.rotation;
+        lookRotation.SetLookRotation(destroyer.transform.position);
+        transform.rotation = lookRotation;
     }
 
     private GameObject obs;
@@ -101,7 +103,7 @@ public class Spawner : MonoBehaviour
         }
 
         
-        if (!isGamePaused)
+        if (!isGamePaused && StillPlaying)
         {
             restoreSpeedInAllObstacles();
             temporaryTimeInGame = timeInGame;

@@ -24,7 +24,8 @@ public class timerScript : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.tag == "UnderCollider" || other.tag == "UpperCollider")
+        // grabbingClock hides FBX_Reloj at once, so a clock adds its time only once.
+        if ((other.tag == "UnderCollider" || other.tag == "UpperCollider") && FBX_Reloj.activeSelf)
         {
             print("add time to plauer ************ ");
             StartCoroutine(grabbingClock());

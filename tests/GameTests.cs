@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -38,6 +39,10 @@ public class GameTests : Play
         var spawner = Find<Spawner>();
         Assert.True(spawner.obstacleSpeed > 6);
         Assert.True(spawner.startTimeObstacles < 2);
+        ObstacleScript obstacle = spawner.GetComponentInChildren<ObstacleScript>();
+        float z = obstacle.transform.position.z;
+        Do("send Spawner stillPlayingToFalse\nwait 1");
+        Assert.Equal(z, obstacle.transform.position.z);
     }
 
     [Fact]
@@ -50,6 +55,7 @@ public class GameTests : Play
         Do("click Left\nclick Left\nclick Left\nwait 1.1");
         Assert.Equal(-1, player.transform.position.x, 2);
         Assert.Contains("(animator) Player: jump", Do("click Jump\nwait 0.3"));
+        Assert.DoesNotContain("jump", Do("click Jump"));
         Assert.False(player.lowCollider.activeSelf);
         Assert.True(player.upperCollider.enabled);
         Do("wait 1");
@@ -64,9 +70,9 @@ public class GameTests : Play
         Do("click Right\nwait 12");
         Assert.True(Find<Manager>().score > 0);
         Assert.All(Find<Spawner>().GetComponentsInChildren<ObstacleScript>(), o => Assert.True(o.transform.position.z > -5));
-        string said = Do("click Left\nwait 8");
-        Assert.Contains("(animator) Player: hit", said);
-        Assert.Contains("(audio) ARManager: GameOver", said);
+        string said = Do("click Left\nwait 8\nclick Left\nclick Right\nwait 1");
+        Assert.Single(Lines(said, "(animator) Player: hit"));
+        Assert.Single(Lines(said, "(audio) ARManager: GameOver"));
         string screen = Screen();
         int score = (int)Find<Manager>().score;
         Assert.Contains("felicidadesText: Well done!", screen);
@@ -144,6 +150,15 @@ public class GameTests : Play
     }
 
     [Fact]
+    public void ResetAfterAGameOverPlaysANewRound()
+    {
+        Round("glacs1_24");
+        Do("wait 4\nsend Manager GameOver\nsend Manager ResetButton\nclick Start\nclick Right\nwait 12");
+        Assert.True(Find<Manager>().score > 0);
+        Assert.Contains("(animator) Player: hit", Do("click Left\nwait 6"));
+    }
+
+    [Fact]
     public void HighScoreTableSortsRowsKeepsThemInItsFileAndNamesTheBest()
     {
         Prefs("{\"PlayerName\": \"Ana\"}");
@@ -165,9 +180,10 @@ public class GameTests : Play
         StubServer server = StartServer();
         Start(2, "wait 0.1");
         string id = Find<ScriptOneS>().id_device;
-        Assert.Contains("\"recipients\": 1", Do("send Notifications EnviarNotificacion " + id + " Hola\nwait 0.1"));
-        Assert.Contains(id, server.Notifications.Single());
-        Assert.Contains("Hola", server.Notifications.Single());
+        Assert.Contains("\"recipients\": 1", Do("send Notifications EnviarNotificacion " + id + " \"Hola\"}\nwait 0.1"));
+        JsonElement sent = JsonDocument.Parse(server.Notifications.Single()).RootElement;
+        Assert.Equal(id, sent.GetProperty("include_player_ids")[0].GetString());
+        Assert.Equal("\"Hola\"}", sent.GetProperty("contents").GetProperty("en").GetString());
     }
 
     [Fact]
@@ -197,8 +213,8 @@ public class GameTests : Play
     {
         Start(3, "wait 0.1\nkey D\nwait 0.3\nkey D\nwait 0.3\nkey D\nwait 0.3");
         Assert.Equal(0.2353f, Find<PlayerMoveControls_old>().transform.position.x, 3);
-        string said = Do("key Space\nkey W\nkey R");
-        Assert.Contains("(animator) OldPlayer: jump", said);
+        string said = Do("key Space\nkey W\nwait 0.3\nkey Space\nkey R");
+        Assert.Single(Lines(said, "(animator) OldPlayer: jump"));
         Assert.Contains("(animator) Model: jump", said);
         Assert.Contains("(animator) Model: run", said);
         Assert.Contains("game over, obstacle", said);

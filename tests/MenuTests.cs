@@ -89,7 +89,9 @@ public class MenuTests : Play
         string heard = Do("click Start");
         var music = Find<MusicManager>().GetComponent<AudioSource>();
         Assert.True(music.volume < 0.1f);
-        heard += Do("wait 0.1\nclick Instructions\nclick PlayVideo\nclick BackInstructions\nclick Scores\nclick Back\nclick Run");
+        heard += Do("wait 0.1\nclick Instructions\nclick PlayVideo\nclick BackInstructions\nclick Scores");
+        Assert.Equal("GameMusic", music.clip.name);
+        heard += Do("click Back\nclick Run");
         Assert.Equal(1, music.volume);
         Assert.Equal(new[] { "(audio) Music: SearchMarker", "(video) InstructionsVideo: InstructionsEN", "(audio) Music: stop",
             "(audio) Music: SearchMarker", "(audio) Music: MenuMusic", "(audio) Music: GameMusic" }, Lines(heard, "("));
@@ -174,5 +176,8 @@ public class MenuTests : Play
         Assert.Equal(angle, wheel.localEulerAngles.z);
         Do("click SpinOn\nwait 0.5");
         Assert.True(wheel.localEulerAngles.z > angle + 20);
+        angle = wheel.localEulerAngles.z;
+        Do("click SpinOn\nwait 0.5");
+        Assert.InRange(wheel.localEulerAngles.z, angle + 20, angle + 40);
     }
 }

@@ -49,7 +49,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string dataPath => Directory.GetCurrentDirectory();
+        public static string persistentDataPath => Directory.GetCurrentDirectory();
 
         /// <summary>From LANG: es → Spanish, en → English, else Unknown.</summary>
         public static SystemLanguage systemLanguage
@@ -118,9 +118,10 @@ namespace UnityEngine
     }
 
     /// <summary>A real HTTP request (POST with a body, else GET), made at once.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        readonly HttpResponseMessage response;
         public string text { get; } = "";
         public string error { get; }
 
@@ -132,7 +133,7 @@ namespace UnityEngine
                 if (postData != null) request.Content = new ByteArrayContent(postData);
                 foreach (var h in headers ?? new Dictionary<string, string>())
                     if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value)) request.Content?.Headers.TryAddWithoutValidation(h.Key, h.Value);
-                HttpResponseMessage response = client.Send(request);
+                response = client.Send(request);
                 text = new StreamReader(response.Content.ReadAsStream()).ReadToEnd();
                 if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
             }
@@ -141,6 +142,8 @@ namespace UnityEngine
                 error = e.Message;
             }
         }
+
+        public void Dispose() => response?.Dispose();
     }
 
     [AttributeUsage(AttributeTargets.Field)]
