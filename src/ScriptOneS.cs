@@ -65,9 +65,15 @@ public class ScriptOneS : MonoBehaviour
         headers.Add("Content-Type", "application/json");
 
         // The app id picks the OneSignal app and include_player_ids limits delivery to the one
-        // target device. The message and the device id are escaped, so their quotes and
+        // target device. JsonUtility escapes the message and the device id, so their quotes and
         // braces stay inside their strings.
-        var postData = Encoding.UTF8.GetBytes("{\"app_id\": \"" + id_app + "\",\"headings\": {\"en\": \"Sunny Grain Co\" },\"subtitle\": {\"en\": \"Tienes una notificación de Sunny Grain Co \"},\"contents\": {\"en\": \"" + TextoJson(mensaje) + "\"},\"include_player_ids\": [\"" + TextoJson(idDispositivo) + "\"]}");
+        NotificacionOneSignal notificacion = new NotificacionOneSignal();
+        notificacion.app_id = id_app;
+        notificacion.headings = new TextoNotificacion { en = "Sunny Grain Co" };
+        notificacion.subtitle = new TextoNotificacion { en = "Tienes una notificación de Sunny Grain Co " };
+        notificacion.contents = new TextoNotificacion { en = mensaje };
+        notificacion.include_player_ids = new string[] { idDispositivo };
+        var postData = Encoding.UTF8.GetBytes(JsonUtility.ToJson(notificacion));
 
         WWW www = new WWW(notificationsUrl, postData, headers);
         // Waits for the request to finish, then logs the server response.
@@ -77,29 +83,24 @@ public class ScriptOneS : MonoBehaviour
         www.Dispose();
     }
 
-    /// <summary>
-    /// The text as the inside of a JSON string: quotes, backslashes and control characters escaped.
-    /// </summary>
-    static string TextoJson(string texto)
-    {
-        StringBuilder json = new StringBuilder();
-        foreach (char c in texto)
-        {
-            if (c == '"' || c == '\\')
-            {
-                json.Append('\\').Append(c);
-            }
-            else if (c < ' ')
-            {
-                json.Append("\\u").Append(((int)c).ToString("x4"));
-            }
-            else
-            {
-                json.Append(c);
-            }
-        }
-        return json.ToString();
-    }
-
     #endregion
+}
+
+/// <summary>
+/// Field names are the JSON keys of the push service's notification.
+/// </summary>
+[System.Serializable]
+public class NotificacionOneSignal
+{
+    public string app_id;
+    public TextoNotificacion headings;
+    public TextoNotificacion subtitle;
+    public TextoNotificacion contents;
+    public string[] include_player_ids;
+}
+
+[System.Serializable]
+public class TextoNotificacion
+{
+    public string en;
 }
