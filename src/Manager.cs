@@ -28,12 +28,12 @@ public class Manager : MonoBehaviour
     public Text finalScore;
 
 
-    InputField inputy;
+    InputField inputField;
     Text playerName;
 
     public float score;
     public GameObject spawner;
-    Spawner spawnery;
+    Spawner spawnerScript;
     public GameObject destroyer;
 
     public bool HasGameStarted;
@@ -42,14 +42,14 @@ public class Manager : MonoBehaviour
     void Start()
     {
         player = FindObjectOfType<PlayerMoveControls>();
-        inputy = input.GetComponent<InputField>();
+        inputField = input.GetComponent<InputField>();
         playerName = playernametext.GetComponent<Text>();
 
-        spawnery = spawner.GetComponent<Spawner>();
+        spawnerScript = spawner.GetComponent<Spawner>();
         // The spawner object and its component stay off until sequenceStart finishes the
         // countdown.
         spawner.SetActive(false);
-        spawnery.enabled = false;
+        spawnerScript.enabled = false;
         CounterPanel.SetActive(false);
         score = 0;
 
@@ -93,9 +93,9 @@ public class Manager : MonoBehaviour
     /// </summary>
     public void SavePlayerName()
     {
-        if (inputy.text != "")
+        if (inputField.text != "")
         {
-            PlayerPrefs.SetString("Player", inputy.text);
+            PlayerPrefs.SetString("Player", inputField.text);
         }
     }
 
@@ -125,7 +125,7 @@ public class Manager : MonoBehaviour
         // GameOver and the hit turned these off; the new round needs them back.
         destroyer.GetComponent<Collider>().enabled = true;
         player.enabled = true;
-        spawnery.isGamePaused = false;
+        spawnerScript.isGamePaused = false;
 
         Startseq();
     }
@@ -160,7 +160,7 @@ public class Manager : MonoBehaviour
     public void ResumeGame()
     {
         spawner.GetComponent<Spawner>().enabled = true;
-        Time.timeScale = spawnery.timeInGame;
+        Time.timeScale = spawnerScript.timeInGame;
     }
 
     /// <summary>
@@ -190,7 +190,7 @@ public class Manager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         CounterPanel.SetActive(false);
         spawner.SetActive(true);
-        spawnery.enabled = true;
+        spawnerScript.enabled = true;
         yield return null;
     }
 

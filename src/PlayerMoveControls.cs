@@ -41,7 +41,7 @@ public class PlayerMoveControls : MonoBehaviour
     private ARManager manager;
 
     public GameObject spawner;
-    private Spawner spanwy;
+    private Spawner spawnerScript;
 
     public void Start()
     {
@@ -52,7 +52,7 @@ public class PlayerMoveControls : MonoBehaviour
         manager = FindObjectOfType<ARManager>();
         particlesStars.SetActive(false);
         upperCollider.enabled = false;
-        spanwy = spawner.GetComponent<Spawner>();
+        spawnerScript = spawner.GetComponent<Spawner>();
         characterHead.mainTexture = characterHeadAlbedoNormal;
     }
 
@@ -74,7 +74,7 @@ public class PlayerMoveControls : MonoBehaviour
 
     public void CharacterHitWall()
     {
-        spanwy.isGamePaused = true;
+        spawnerScript.isGamePaused = true;
         animator.SetTrigger("hit");
         transform.position = new Vector3(transform.position.x, 0, transform.position.z - 1.5f);
         StartCoroutine(losingPhase());
@@ -156,7 +156,7 @@ public class PlayerMoveControls : MonoBehaviour
     
     private IEnumerator losingPhase()
     {
-        spanwy.stillPlayingToFalse();
+        spawnerScript.stillPlayingToFalse();
         manager.StopGame();
         yield return null;
     }

@@ -28,14 +28,14 @@ public class PlayerMoveControls_old : MonoBehaviour
 
     private ARManager manager;
     public GameObject spawner;
-    private Spawner spanwy;
+    private Spawner spawnerScript;
 
     public void Start()
     {
         manager = FindObjectOfType<ARManager>();
         particlesStars.SetActive(false);
         upperCollider.enabled = false;
-        spanwy = spawner.GetComponent<Spawner>();
+        spawnerScript = spawner.GetComponent<Spawner>();
         characterHead.mainTexture = characterHeadAlbedoNormal;
     }
 
@@ -164,8 +164,8 @@ public class PlayerMoveControls_old : MonoBehaviour
 
     private IEnumerator losingPhase()
     {
-        spanwy.deactivateAllObstaclesSpeed();
-        spanwy.stillPlayingToFalse();
+        spawnerScript.deactivateAllObstaclesSpeed();
+        spawnerScript.stillPlayingToFalse();
         manager.StopGame();
         yield return null;
     }
