@@ -80,12 +80,12 @@ public class MailManager : MonoBehaviour
     public static bool VerifyEmailAddress(string address)
     {
         //Check if a valid address has been entered 
-        string[] mailplitted = address.Split(new char[] { '@' });
+        string[] mailSplitted = address.Split(new char[] { '@' });
 
-        if (mailplitted.Length == 2)
+        if (mailSplitted.Length == 2)
         {
 
-            string[] dotSplitted = mailplitted[1].Split(new char[] { '.' });
+            string[] dotSplitted = mailSplitted[1].Split(new char[] { '.' });
 
             if (dotSplitted.Length >= 2)
             {
