@@ -120,7 +120,7 @@ public class MusicManager : MonoBehaviour
 	}
 	IEnumerator risingVolume(float fadeTime)
 	{
-		 float startVolume = 0.2f;
+		 float volumePerFade = 0.2f;
 
 		 audioSource.volume = 0;
          audioSource.Play();
@@ -128,7 +128,7 @@ public class MusicManager : MonoBehaviour
 		{
 			// With fadeTime 0.5 this climbs 0.4 per second and reaches full volume after about 2.5
 			// s.
-			audioSource.volume += startVolume * Time.deltaTime / fadeTime;
+			audioSource.volume += volumePerFade * Time.deltaTime / fadeTime;
 
 			yield return null;
 		}

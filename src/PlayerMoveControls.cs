@@ -142,14 +142,14 @@ public class PlayerMoveControls : MonoBehaviour
     private IEnumerator MoveRoutine(Quaternion newrot)
     {
         float startingTime = Time.time;
-        float remainingTime = 0;
-        while (remainingTime < 1)
+        float elapsedTime = 0;
+        while (elapsedTime < 1)
         {
-            transform.rotation = Quaternion.Lerp(original, newrot, remainingTime / transitionTime);
-            transform.localPosition = Vector3.Lerp(transform.localPosition, Vector3.right * xPositions[targetIndex], remainingTime / transitionTime);
-            transform.rotation = Quaternion.Lerp(newrot, original, (remainingTime / transitionTime));
+            transform.rotation = Quaternion.Lerp(original, newrot, elapsedTime / transitionTime);
+            transform.localPosition = Vector3.Lerp(transform.localPosition, Vector3.right * xPositions[targetIndex], elapsedTime / transitionTime);
+            transform.rotation = Quaternion.Lerp(newrot, original, (elapsedTime / transitionTime));
 
-            remainingTime = Time.time - startingTime;
+            elapsedTime = Time.time - startingTime;
             yield return new WaitForEndOfFrame();
         }
     }
