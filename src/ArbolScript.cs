@@ -11,7 +11,7 @@ public class ArbolScript : MonoBehaviour
  /// Keys must match exactly, case included. An unknown value changes nothing, so the previous fruit
  /// stays visible.
  /// </summary>
- public void SwitchThethingysInTrees(string kindOfTree)
+ public void SwitchCerealsInTrees(string kindOfTree)
  {
      switch (kindOfTree)
      {

@@ -63,7 +63,7 @@ public class Spawner : MonoBehaviour
                     obstacleScript.speed = obstacleSpeed;
                     if (obstacleScript.GetComponent<ArbolScript>())
                     {
-                        obstacleScript.GetComponent<ArbolScript>().SwitchThethingysInTrees(kindOfTree);
+                        obstacleScript.GetComponent<ArbolScript>().SwitchCerealsInTrees(kindOfTree);
                     }
                 }
 
@@ -131,7 +131,7 @@ public class Spawner : MonoBehaviour
                 obstacleScript.speed = obstacleSpeed;
                 if (obstacleScript.GetComponent<ArbolScript>())
                 {
-                    obstacleScript.GetComponent<ArbolScript>().SwitchThethingysInTrees(kindOfTree);
+                    obstacleScript.GetComponent<ArbolScript>().SwitchCerealsInTrees(kindOfTree);
                 }
             }
         }
